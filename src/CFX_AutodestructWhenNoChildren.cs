@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CFX_AutodestructWhenNoChildren : MonoBehaviour 
+{
+	void Update () 
+	{
+		// The object destroys itself once its last child is gone.
+		if(transform.childCount == 0)
+		{
+			GameObject.Destroy(this.gameObject);
+		}
+	}
+	
+}
