@@ -43,9 +43,10 @@ public class CarToBuy : MonoBehaviour {
 
     /// <summary>
     /// The car listens to its own purchase event and to the ad reward event, so every visible item
-    /// refreshes its cash label after any purchase.
+    /// refreshes its cash label after any purchase. A car shown again catches up on what it missed.
     /// </summary>
     void OnEnable() {
+        UpdateCash();
         UpdateCashDel += UpdateCash;
         BuyCashDialog.UpdateCashDel += UpdateCash;
 
