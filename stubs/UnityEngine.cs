@@ -155,6 +155,8 @@ namespace UnityEngine {
 			foreach (var r in routines.ToList())
 				if (routines.Contains(r) && r.Due && !Run(r.owner, "coroutine", () => r.Next())) routines.Remove(r);
 			Input.keys.Clear();
+			// A scene asked for during the frame is loaded, and its first frame run, before the host gets control back.
+			if (SceneManagement.SceneManager.pending != null) Step(deltaTime);
 		}
 
 		static IEnumerable<Component> Active() {
@@ -413,7 +415,7 @@ namespace UnityEngine.SceneManagement {
 	public static class SceneManager {
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static Scene active;
-		static int? pending;
+		internal static int? pending;
 
 		/// <summary>Host: registers a scene builder in build order.</summary>
 		public static void AddScene(string name, Action build) { scenes.Add((name, build)); }
