@@ -38,7 +38,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public bool activeSelf { get; private set; } = true;
 		public Transform transform { get; }
-		public GameObject gameObject { get { return this; } }
 
 		public GameObject(string name) {
 			this.name = name;
@@ -88,7 +87,7 @@ namespace UnityEngine {
 			var tree = Tree().ToList();
 			foreach (var g in tree.Where(g => g.activeInHierarchy).ToList())
 				foreach (var c in g.components.ToList()) Engine.Disable(c);
-			foreach (var g in tree) { g.destroyed = true; all.Remove(g); }
+			foreach (var g in tree) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); all.Remove(g); }
 			transform.parent = null;
 		}
 	}
