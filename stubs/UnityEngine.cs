@@ -96,7 +96,7 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } }
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public override string name { get { return gameObject.name; } }
 		internal bool awoken, started;
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 	}
@@ -322,7 +322,7 @@ namespace UnityEngine {
 	}
 
 	public class Rigidbody : Component {
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Vector3 position { get { return transform.position; } }
 		public void MovePosition(Vector3 position) { transform.position = position; }
 	}
 
@@ -408,7 +408,6 @@ namespace UnityEngine.UI {
 namespace UnityEngine.SceneManagement {
 	public struct Scene {
 		public string name;
-		public int buildIndex;
 	}
 
 	public static class SceneManager {
@@ -435,7 +434,7 @@ namespace UnityEngine.SceneManagement {
 			foreach (var g in GameObject.all.Where(g => g.transform.parent == null && !g.kept).ToList()) Object.Destroy(g);
 			Engine.loading = true;
 			try { scenes[index].build(); } finally { Engine.loading = false; }
-			active = new Scene { name = scenes[index].name, buildIndex = index };
+			active = new Scene { name = scenes[index].name };
 			Console.WriteLine("[scene] " + active.name);
 			Engine.Awaken();
 		}
