@@ -89,7 +89,7 @@ public static class Program {
 			case Transform t:
 				return string.Join("; ", new[] { ("position", t.position), ("rotation", t.eulerAngles) }
 					.Where(p => !p.Item2.Equals(new Vector3())).Select(p => p.Item1 + " " + p.Item2));
-			case Text t: return "text \"" + t.text.Replace("\r\n", " ") + "\"";
+			case Text t: return "text \"" + t.text.Replace("\r\n", " ") + "\"" + (t.color.a < 1 ? ", alpha " + t.color.a.ToString("0.##") : "");
 			case Button b: return "interactable " + b.interactable;
 			case Slider s: return "value " + s.value;
 			case Toggle t: return "isOn " + t.isOn;

@@ -167,8 +167,8 @@ public class UIManager : MonoBehaviour {
 	
 	public void UpdateCloseCall(int points) {
 		if(points > 0) {
-			// The coroutine is started by name, so a new close call runs alongside any popup still
-			// animating.
+			// A new close call stops any popup still animating and starts it again.
+			StopCoroutine("CloseCall");
 			StartCoroutine("CloseCall", points);
 			textCloseCallPoints.text = "+" + points;
 		} else {
@@ -196,9 +196,8 @@ public class UIManager : MonoBehaviour {
 		
 		float timer = 0.4F;
 		
-		// Color channels range from 0 to 1, so an alpha of 255 clamps to fully opaque and
-		// subtracting 30 per frame clears it almost at once.
-		textCloseCallCombo.color =  new Color(textCloseCallCombo.color.r, textCloseCallCombo.color.g, textCloseCallCombo.color.b, 255);
+		// Color channels range from 0 to 1: the points start opaque and fade by 30/255 a frame.
+		textCloseCallPoints.color =  new Color(textCloseCallPoints.color.r, textCloseCallPoints.color.g, textCloseCallPoints.color.b, 1);
 		transformCloseCallPoints.localPosition = new Vector3(0, 0, 0);
 		textCloseCallPoints.text = "+" + points;
 		
@@ -209,13 +208,13 @@ public class UIManager : MonoBehaviour {
 			
 			transformCloseCallPoints.localPosition = new Vector3(0, transformCloseCallPoints.localPosition.y + 1f, 0);
 			
-			textCloseCallCombo.color =  new Color(textCloseCallCombo.color.r, textCloseCallCombo.color.g, textCloseCallCombo.color.b, textCloseCallCombo.color.a - 30);
+			textCloseCallPoints.color =  new Color(textCloseCallPoints.color.r, textCloseCallPoints.color.g, textCloseCallPoints.color.b, textCloseCallPoints.color.a - 30F / 255F);
 			
 			yield return 0;
 		}
 		
 		textCloseCallPoints.text = string.Empty;
-		textCloseCallCombo.color =  new Color(textCloseCallCombo.color.r, textCloseCallCombo.color.g, textCloseCallCombo.color.b, 255);
+		textCloseCallPoints.color =  new Color(textCloseCallPoints.color.r, textCloseCallPoints.color.g, textCloseCallPoints.color.b, 1);
 		transformCloseCallPoints.localPosition = new Vector3(0, 0, 0);
 	}
 	

@@ -108,9 +108,11 @@ namespace UnityEngine {
 
 		public void StartCoroutine(string methodName, object value) {
 			var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			var routine = new Engine.Routine { owner = this, body = (IEnumerator)method.Invoke(this, value == null ? null : new[] { value }) };
+			var routine = new Engine.Routine { owner = this, methodName = methodName, body = (IEnumerator)method.Invoke(this, value == null ? null : new[] { value }) };
 			if (routine.Next()) Engine.routines.Add(routine);
 		}
+
+		public void StopCoroutine(string methodName) { Engine.routines.RemoveAll(r => r.owner == this && r.methodName == methodName); }
 	}
 
 	public class WaitForSeconds {
@@ -128,6 +130,7 @@ namespace UnityEngine {
 
 		internal class Routine {
 			public MonoBehaviour owner;
+			public string methodName;
 			public IEnumerator body;
 			float resumeAt;
 			int frame;
